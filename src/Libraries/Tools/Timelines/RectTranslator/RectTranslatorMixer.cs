@@ -1,0 +1,11 @@
+using System;
+using UnityEngine.Playables;
+
+namespace Rentetor.Tools.Timelines
+{
+    [Serializable]
+    public class RectTranslatorMixer : PlayableBehaviour
+    {
+
+    }
+}
