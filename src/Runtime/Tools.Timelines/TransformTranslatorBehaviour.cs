@@ -75,6 +75,7 @@ namespace Rentetor.Tools.Timelines {
 
             _transform.rotation = Quaternion.Euler(rotation);
             _transform.localScale = localScale;
+            _translator.Set(position, rotation, localScale, worldPosition);
         }
 
         private Vector3 LerpPosition(float lerp) {

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace Rentetor {
+    public abstract class RentetorScriptableObject : ScriptableObject {
+    }
+}

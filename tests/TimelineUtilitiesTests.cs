@@ -1,0 +1,26 @@
+using UnityEngine;
+using Xunit;
+
+namespace Rentetor.Tools.Timelines.Tests {
+    public class TimelineUtilitiesTests {
+        [Fact]
+        public void ScaleOn1DimensionGivesTheEndLossyScaleAndGuardsZeroScales() {
+            Assert.Equal(3f, TimelineUtilities.CalculScaleOn1Dimension(1, 2, 3, 6), 3);
+            Assert.Equal(6f, TimelineUtilities.CalculScaleOn1Dimension(1, 0, 3, 6), 3);
+            Assert.Equal(0f, TimelineUtilities.CalculScaleOn1Dimension(1, 2, 0, 6), 3);
+        }
+
+        [Fact]
+        public void BezierStartsAndEndsOnItsEndsAndClampsT() {
+            Vector3 from = new Vector3(0, 0, 0);
+            Vector3 to = new Vector3(4, 0, 0);
+            Vector3 bezierFrom = new Vector3(0, 4, 0);
+            Vector3 bezierTo = new Vector3(4, 4, 0);
+
+            Host.Near(from, TimelineUtilities.GetBezierQuadratic(from, bezierFrom, bezierTo, to, 0));
+            Host.Near(to, TimelineUtilities.GetBezierQuadratic(from, bezierFrom, bezierTo, to, 1));
+            Host.Near(from, TimelineUtilities.GetBezierQuadratic(from, bezierFrom, bezierTo, to, -1));
+            Host.Near(to, TimelineUtilities.GetBezierQuadratic(from, bezierFrom, bezierTo, to, 2));
+        }
+    }
+}
