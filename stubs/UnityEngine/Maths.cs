@@ -79,7 +79,6 @@ namespace UnityEngine {
         private static float Degrees(double radians) => (float)((radians * 180 / Math.PI % 360 + 360) % 360);
 
         public static Quaternion Lerp(Quaternion a, Quaternion b, float t) {
-            t = Mathf.Clamp01(t);
             float sign = a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w < 0 ? -1 : 1;
             Quaternion q = new Quaternion(
                 Mathf.Lerp(a.x, sign * b.x, t), Mathf.Lerp(a.y, sign * b.y, t),
