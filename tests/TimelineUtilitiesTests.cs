@@ -11,7 +11,7 @@ namespace Rentetor.Tools.Timelines.Tests {
         }
 
         [Fact]
-        public void BezierStartsAndEndsOnItsEndsAndClampsT() {
+        public void BezierStartsAndEndsOnItsEndsClampsTAndItsVelocityFollowsTheSameCurve() {
             Vector3 from = new Vector3(0, 0, 0);
             Vector3 to = new Vector3(4, 0, 0);
             Vector3 bezierFrom = new Vector3(0, 4, 0);
@@ -21,6 +21,16 @@ namespace Rentetor.Tools.Timelines.Tests {
             Host.Near(to, TimelineUtilities.GetBezierQuadratic(from, bezierFrom, bezierTo, to, 1));
             Host.Near(from, TimelineUtilities.GetBezierQuadratic(from, bezierFrom, bezierTo, to, -1));
             Host.Near(to, TimelineUtilities.GetBezierQuadratic(from, bezierFrom, bezierTo, to, 2));
+
+            TransformTranslatorList.Path path = new TransformTranslatorList.Path {
+                From = new TransformTranslatorList.DataTransform { Position = from },
+                To = new TransformTranslatorList.DataTransform { Position = to },
+                BezierFrom = bezierFrom,
+                BezierTo = bezierTo
+            };
+            Transform mover = new GameObject("Mover").transform;
+            Host.Near(3f * (bezierFrom - from), TimelineUtilities.GetBezierVelocity(path, mover, 0));
+            Host.Near(3f * (to - bezierTo), TimelineUtilities.GetBezierVelocity(path, mover, 1));
         }
     }
 }

@@ -78,7 +78,7 @@ namespace Rentetor.Tools.Timelines {
             return 2f * (1f - t) * (p1 - p0) + 2f * t * (p2 - p1);
         }
 
-        internal static Vector3 GetBezierVelocity(TransformTranslatorList.Path line, Transform transform, float t) => transform.TransformPoint(GetBezierQuadraticFirstDerivative(line.From.Position, line.To.Position, line.BezierFrom, line.BezierTo, t)) - transform.position;
+        internal static Vector3 GetBezierVelocity(TransformTranslatorList.Path line, Transform transform, float t) => transform.TransformPoint(GetBezierQuadraticFirstDerivative(line.From.Position, line.BezierFrom, line.BezierTo, line.To.Position, t)) - transform.position;
 
         #endregion
     }
