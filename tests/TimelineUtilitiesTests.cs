@@ -22,12 +22,7 @@ namespace Rentetor.Tools.Timelines.Tests {
             Host.Near(from, TimelineUtilities.GetBezierQuadratic(from, bezierFrom, bezierTo, to, -1));
             Host.Near(to, TimelineUtilities.GetBezierQuadratic(from, bezierFrom, bezierTo, to, 2));
 
-            TransformTranslatorList.Path path = new TransformTranslatorList.Path {
-                From = new TransformTranslatorList.DataTransform { Position = from },
-                To = new TransformTranslatorList.DataTransform { Position = to },
-                BezierFrom = bezierFrom,
-                BezierTo = bezierTo
-            };
+            TransformTranslatorList.Path path = TransformTranslatorTests.Path(true, false);
             Transform mover = new GameObject("Mover").transform;
             Host.Near(3f * (bezierFrom - from), TimelineUtilities.GetBezierVelocity(path, mover, 0));
             Host.Near(3f * (to - bezierTo), TimelineUtilities.GetBezierVelocity(path, mover, 1));

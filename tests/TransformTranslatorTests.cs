@@ -19,7 +19,7 @@ namespace Rentetor.Tools.Timelines.Tests {
             _clip.List.exposedName = "list";
         }
 
-        private static Path Path(bool bezier, bool worldPositions) {
+        internal static Path Path(bool bezier, bool worldPositions) {
             Path path = new Path {
                 From = new DataTransform(),
                 To = new DataTransform { Position = new Vector3(4, 0, 0), Rotation = new Vector3(0, 90, 0), LocalScale = 2 * Vector3.one },
