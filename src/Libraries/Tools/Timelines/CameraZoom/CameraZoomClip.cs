@@ -16,7 +16,7 @@ namespace Rentetor.Tools.Timelines
             CameraZoomBehaviour playableBehaviour = playable.GetBehaviour();
 
             playableBehaviour.SetData(From, To);
-            return (Playable)playable;
+            return playable;
         }
     }
 }

@@ -21,7 +21,7 @@ namespace Rentetor.Tools.Timelines
             RectTranslatorBehaviour rectTranslator = playable.GetBehaviour();
 
             rectTranslator.SetData(startLocation.Resolve(graph.GetResolver()), endLocation.Resolve(graph.GetResolver()), PositionTranslateCurve, RectTranslateCurve);
-            return (Playable)playable;
+            return playable;
         }
     }
 }
