@@ -11,8 +11,7 @@ namespace Rentetor.Tools.Timelines {
             float y = dir.y * t;
             float z = dir.z * t;
 
-            Vector3 lerp = new Vector3(x, y, z);
-            return posA + lerp;
+            return posA + new Vector3(x, y, z);
         }
 
         internal static void SynchronizeRect(RectTransform source, RectTransform startRect, RectTransform endRect, float interpolation = 1) {
@@ -46,8 +45,7 @@ namespace Rentetor.Tools.Timelines {
             float firstMultiplicator = lossyA != 0 ? localA / lossyA : 1;
             float lastMultiplicator = localB != 0 ? lossyB / localB : 1;
             float multiplicator = firstMultiplicator * lastMultiplicator;
-            float outLossyScale = multiplicator * localB;
-            return outLossyScale;
+            return multiplicator * localB;
         }
 
         internal static Vector3 GetBezierQuadratic(Vector3 p0, Vector3 p1, Vector3 p2, Vector3 p3, float t) {

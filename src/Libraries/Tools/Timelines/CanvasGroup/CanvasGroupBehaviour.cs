@@ -35,9 +35,7 @@ namespace Rentetor.Tools.Timelines
                 _firstFrame = true;
             }
 
-            var toAlpha = AlphaCurve.Evaluate((float)Range) * Alpha;
-
-            _canvasGroup.alpha = toAlpha;
+            _canvasGroup.alpha = AlphaCurve.Evaluate((float)Range) * Alpha;
         }
 
         public override void OnPlayableDestroy(Playable playable)
