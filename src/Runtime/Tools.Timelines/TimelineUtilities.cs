@@ -29,7 +29,7 @@ namespace Rentetor.Tools.Timelines {
 
         internal static void SynchronizeTransform(RectTransform source, RectTransform rectStart, RectTransform rectEnd, float interpolation = 1) {
             if (rectEnd != null) {
-                Vector3 lerpPosition = Lerp(rectStart.position, rectEnd.position, interpolation); ;
+                Vector3 lerpPosition = Lerp(rectStart.position, rectEnd.position, interpolation);
                 Quaternion lerpRotation = Quaternion.Lerp(rectStart.rotation, rectEnd.rotation, interpolation);
                 Vector3 lerpScale = new Vector3(
                     CalculScaleOn1Dimension(rectStart.localScale.x, rectStart.lossyScale.x, rectEnd.localScale.x, rectEnd.lossyScale.x),
