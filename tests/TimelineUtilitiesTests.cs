@@ -17,10 +17,10 @@ namespace Rentetor.Tools.Timelines.Tests {
             Vector3 bezierFrom = new Vector3(0, 4, 0);
             Vector3 bezierTo = new Vector3(4, 4, 0);
 
-            Host.Near(from, TimelineUtilities.GetBezierQuadratic(from, bezierFrom, bezierTo, to, 0));
-            Host.Near(to, TimelineUtilities.GetBezierQuadratic(from, bezierFrom, bezierTo, to, 1));
-            Host.Near(from, TimelineUtilities.GetBezierQuadratic(from, bezierFrom, bezierTo, to, -1));
-            Host.Near(to, TimelineUtilities.GetBezierQuadratic(from, bezierFrom, bezierTo, to, 2));
+            Host.Near(from, TimelineUtilities.GetBezierCubic(from, bezierFrom, bezierTo, to, 0));
+            Host.Near(to, TimelineUtilities.GetBezierCubic(from, bezierFrom, bezierTo, to, 1));
+            Host.Near(from, TimelineUtilities.GetBezierCubic(from, bezierFrom, bezierTo, to, -1));
+            Host.Near(to, TimelineUtilities.GetBezierCubic(from, bezierFrom, bezierTo, to, 2));
 
             TransformTranslatorList.Path path = TransformTranslatorTests.Path(true, false);
             Transform mover = new GameObject("Mover").transform;

@@ -48,7 +48,7 @@ namespace Rentetor.Tools.Timelines {
             return multiplicator * localB;
         }
 
-        internal static Vector3 GetBezierQuadratic(Vector3 p0, Vector3 p1, Vector3 p2, Vector3 p3, float t) {
+        internal static Vector3 GetBezierCubic(Vector3 p0, Vector3 p1, Vector3 p2, Vector3 p3, float t) {
             t = Mathf.Clamp01(t);
             float oneMinusT = 1f - t;
             return oneMinusT * oneMinusT * oneMinusT * p0 +
@@ -63,7 +63,7 @@ namespace Rentetor.Tools.Timelines {
             return oneMinusT * oneMinusT * p0 + 2f * oneMinusT * t * p1 + t * t * p2;
         }
 
-        internal static Vector3 GetBezierQuadraticFirstDerivative(Vector3 p0, Vector3 p1, Vector3 p2, Vector3 p3, float t) {
+        internal static Vector3 GetBezierCubicFirstDerivative(Vector3 p0, Vector3 p1, Vector3 p2, Vector3 p3, float t) {
             t = Mathf.Clamp01(t);
             float oneMinusT = 1f - t;
             return
@@ -76,7 +76,7 @@ namespace Rentetor.Tools.Timelines {
             return 2f * (1f - t) * (p1 - p0) + 2f * t * (p2 - p1);
         }
 
-        internal static Vector3 GetBezierVelocity(TransformTranslatorList.Path line, Transform transform, float t) => transform.TransformPoint(GetBezierQuadraticFirstDerivative(line.From.Position, line.BezierFrom, line.BezierTo, line.To.Position, t)) - transform.position;
+        internal static Vector3 GetBezierVelocity(TransformTranslatorList.Path line, Transform transform, float t) => transform.TransformPoint(GetBezierCubicFirstDerivative(line.From.Position, line.BezierFrom, line.BezierTo, line.To.Position, t)) - transform.position;
 
         #endregion
     }

@@ -79,7 +79,7 @@ namespace Rentetor.Tools.Timelines {
         }
 
         private Vector3 LerpPosition(float lerp) {
-            if (_bezier) return TimelineUtilities.GetBezierQuadratic(_from.Position, _bezierFrom, _bezierTo, _to.Position, lerp);
+            if (_bezier) return TimelineUtilities.GetBezierCubic(_from.Position, _bezierFrom, _bezierTo, _to.Position, lerp);
             return Vector3.Lerp(_from.Position, _to.Position, lerp);
         }
         private Vector3 LerpRotation(float lerp) {
