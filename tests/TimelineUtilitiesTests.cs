@@ -12,17 +12,17 @@ namespace Rentetor.Tools.Timelines.Tests {
 
         [Fact]
         public void BezierStartsAndEndsOnItsEndsClampsTAndItsVelocityFollowsTheSameCurve() {
-            Vector3 from = new Vector3(0, 0, 0);
-            Vector3 to = new Vector3(4, 0, 0);
-            Vector3 bezierFrom = new Vector3(0, 4, 0);
-            Vector3 bezierTo = new Vector3(4, 4, 0);
+            TransformTranslatorList.Path path = TransformTranslatorTests.Path(true, false);
+            Vector3 from = path.From.Position;
+            Vector3 to = path.To.Position;
+            Vector3 bezierFrom = path.BezierFrom;
+            Vector3 bezierTo = path.BezierTo;
 
             Host.Near(from, TimelineUtilities.GetBezierCubic(from, bezierFrom, bezierTo, to, 0));
             Host.Near(to, TimelineUtilities.GetBezierCubic(from, bezierFrom, bezierTo, to, 1));
             Host.Near(from, TimelineUtilities.GetBezierCubic(from, bezierFrom, bezierTo, to, -1));
             Host.Near(to, TimelineUtilities.GetBezierCubic(from, bezierFrom, bezierTo, to, 2));
 
-            TransformTranslatorList.Path path = TransformTranslatorTests.Path(true, false);
             Transform mover = new GameObject("Mover").transform;
             Host.Near(3f * (bezierFrom - from), TimelineUtilities.GetBezierVelocity(path, mover, 0));
             Host.Near(3f * (to - bezierTo), TimelineUtilities.GetBezierVelocity(path, mover, 1));
